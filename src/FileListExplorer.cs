@@ -30,12 +30,12 @@ namespace AgileNotes
         private System.Windows.Forms.ImageList imageList32;
         private System.Windows.Forms.ColumnHeader itemsColumnHeader;
         private System.Windows.Forms.ContextMenu localMenu;
-        private System.Windows.Forms.MenuItem mnuCopy;
-        private System.Windows.Forms.MenuItem mnuCut;
-        private System.Windows.Forms.MenuItem mnuPaste;
-        private System.Windows.Forms.MenuItem mnuNewFolder;
-        private System.Windows.Forms.MenuItem mnuRename;
-        private System.Windows.Forms.MenuItem mnuDelete;
+        public System.Windows.Forms.MenuItem mnuCopy;
+        public System.Windows.Forms.MenuItem mnuCut;
+        public System.Windows.Forms.MenuItem mnuPaste;
+        public System.Windows.Forms.MenuItem mnuNewFolder;
+        public System.Windows.Forms.MenuItem mnuRename;
+        public System.Windows.Forms.MenuItem mnuDelete;
         private System.Windows.Forms.TextBox txtDir;
         private System.ComponentModel.IContainer components;
 

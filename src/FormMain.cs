@@ -917,10 +917,10 @@ namespace AgileNotes
             string path = this.DefaultRootFolder; 
 
             if (path == string.Empty ) {
-                path = @"\";
+                path = Path.DirectorySeparatorChar.ToString();
 
-                // The root is written back, so later reads of the home folder find "\" instead of
-                // an empty value.
+                // The root is written back, so later reads of the home folder find the root instead
+                // of an empty value.
                 this.DefaultRootFolder = path;
             }
 
@@ -1458,8 +1458,9 @@ namespace AgileNotes
                     return;
                 }
             }
-            // For this event the sender is the path of the chosen file, not a control.
-            FileLoad((string)sender);
+            // For this event the sender is the path of the chosen note without its extension, not a
+            // control.
+            FileLoad((string)sender + File2.PWIEXT);
         }
 
         /// <summary>
@@ -1615,7 +1616,7 @@ namespace AgileNotes
             // An empty stored home falls back to the root and is saved, in the same way as at
             // startup.
             if (path == string.Empty ) {
-                path = @"\";
+                path = Path.DirectorySeparatorChar.ToString();
 
                 this.DefaultRootFolder = path;
             }

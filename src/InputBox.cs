@@ -5,6 +5,11 @@ using Microsoft.WindowsCE.Forms;
 namespace AgileNotes
 {
 /// <summary>
+/// Receives the typed text. Returning true lets the box close; returning false keeps it open.
+/// </summary>
+public delegate bool ActionDelegate(string text);
+
+/// <summary>
 /// Prompt form that hides its parent while open. OK closes it only when the callback accepts the
 /// text, and Cancel always closes it.
 /// </summary>

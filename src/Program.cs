@@ -15,10 +15,11 @@ namespace AgileNotes
         static void Main()
         {
             // Kept in a static field so other code can reach the form through MainForm.
-            mainForm = new frmMain();
+            mainForm = new FormMain();
             Application.Run(MainForm);
         }
         public static Form MainForm { get { return mainForm; } }
+        public static FormMain frmMain { get { return (FormMain)mainForm; } }
         public static String CurrentFile
         {
             get { return currentFile; }

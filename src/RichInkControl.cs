@@ -647,6 +647,38 @@ namespace AgileNotes
         {
             GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1543, 0, 0);
         }
+        /// <summary>
+        /// The format follows the extension: .rtf and .txt are read and written as named, and
+        /// anything else is a note (.pwi).
+        /// </summary>
+        public FileFormat GetFileFormat(string file)
+        {
+            switch (Path.GetExtension(file).ToLower())
+            {
+                case ".rtf":
+                    return FileFormat.Rtf;
+                case ".txt":
+                    return FileFormat.Txt;
+                default:
+                    return FileFormat.Pwi;
+            }
+        }
+        /// <summary>
+        /// Tells the window the content's format (1541), then reads as ReadFile(file) does.
+        /// </summary>
+        public void ReadFile(string file, FileFormat format)
+        {
+            GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1541, (uint)format, 0);
+            ReadFile(file);
+        }
+        /// <summary>
+        /// Tells the window the content's format (1541), then writes as WriteFileAs(file) does.
+        /// </summary>
+        public void WriteFileAs(string file, FileFormat format)
+        {
+            GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1541, (uint)format, 0);
+            WriteFileAs(file);
+        }
         public void ReadFile(string file)
         {
             long length = 0;
