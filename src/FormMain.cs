@@ -1627,12 +1627,24 @@ namespace AgileNotes
 
         private void mnuSite_Click(object sender, System.EventArgs e)
         {
-            System.Diagnostics.Process.Start( Consts.sHomeSite,"" );
+            OpenAddress( Consts.sHomeSite );
         }
 
         private void mnuSiteFAQ_Click(object sender, System.EventArgs e)
         {
-            System.Diagnostics.Process.Start( Consts.sHomeSiteFAQ,"" );
+            OpenAddress( Consts.sHomeSiteFAQ );
+        }
+
+        private void OpenAddress( string address )
+        {
+            // Mono's shell execute finds xdg-open but never starts it, so off the device the address
+            // goes to xdg-open itself, which hands it to the desktop's browser.
+            if ( Environment.OSVersion.Platform == PlatformID.Unix ) {
+                System.Diagnostics.Process.Start( "xdg-open", address );
+            }
+            else {
+                System.Diagnostics.Process.Start( address,"" );
+            }
         }
 
     }
