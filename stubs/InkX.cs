@@ -107,6 +107,7 @@ namespace GuiInterop
                     break;
                 case 1543:
                     Clear();
+                    ClearUndo();
                     break;
                 case 1308: // view: 0 typing, 2 writing, 3 drawing
                 case 1311: // page style
@@ -138,7 +139,17 @@ namespace GuiInterop
         void Load(string content)
         {
             if (Kept(1541) != 2 && content.StartsWith(@"{\rtf"))
+            {
                 Rtf = content;
+                // Mono's RTF writer ends the last line with \par too, and its reader makes that an
+                // empty last line: it is taken off, so that a note reads back as it was written.
+                if (Text.EndsWith("\n"))
+                {
+                    Select(TextLength - 1, 1);
+                    SelectedText = "";
+                    ClearUndo();
+                }
+            }
             else
                 Text = content;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -18,8 +19,9 @@ namespace AgileNotes.Tests
     static class App
     {
         static FormMain form;
+        static Type program = typeof(FormMain).Assembly.GetType("AgileNotes.Program");
         static System.Windows.Forms.Timer answerer;
-        static string[] answers = new string[0];
+        static Func<Form, Action>[] answers = new Func<Form, Action>[0];
 
         public static FormMain Form
         {
@@ -39,10 +41,9 @@ namespace AgileNotes.Tests
             if (form != null && !form.IsDisposed)
             {
                 Do(() => { Get<RichInkControl>("richEdit").IsModified = false; Application.Exit(); });
-                while (!form.IsDisposed)
+                for (int i = 0; i < 500 && !form.IsDisposed; i++)
                     Thread.Sleep(20);
             }
-            Type program = typeof(FormMain).Assembly.GetType("AgileNotes.Program");
             Exception failed = null;
             bool idle = false;
             EventHandler onIdle = (sender, e) => idle = true;
@@ -77,27 +78,171 @@ namespace AgileNotes.Tests
             });
         }
 
-        public static void Do(Action action)
+        /// <summary>
+        /// A folder of its own for a test, empty, shown in the explorer; its path ends with the
+        /// separator, as the explorer's paths do.
+        /// </summary>
+        public static string Folder(string name)
         {
-            Form.Invoke(action);
-        }
-
-        public static T Do<T>(Func<T> func)
-        {
-            return (T)Form.Invoke(func);
+            string path = Path.Combine(Path.GetTempPath(), "AgileNotesTests", name) + Path.DirectorySeparatorChar;
+            if (Directory.Exists(path))
+                Directory.Delete(path, true);
+            Directory.CreateDirectory(path);
+            Do(() => { Explorer.path = path; Explorer.Load(); });
+            return path;
         }
 
         /// <summary>
-        /// The next modal boxes are answered with these button texts, in order.
+        /// The path of the open note, as Program keeps it.
         /// </summary>
-        public static void Answer(params string[] buttons)
+        public static string CurrentFile
         {
-            answers = buttons;
+            get { return (string)program.GetProperty("CurrentFile").GetValue(null); }
+        }
+
+        public static FileListExplorer Explorer
+        {
+            get { return Get<FileListExplorer>("fileManager"); }
+        }
+
+        public static RichInkControl Ink
+        {
+            get { return Get<RichInkControl>("richEdit"); }
+        }
+
+        /// <summary>
+        /// The editor's window as the user sees it: the InkX stand-in's RichTextBox.
+        /// </summary>
+        public static RichTextBox Editor
+        {
+            get { return (RichTextBox)Get<Control>("window", Get<GuiInterop.WindowHost>("m_RichInk", Ink)); }
+        }
+
+        /// <summary>
+        /// A fresh, unmodified, unnamed note, as after New.
+        /// </summary>
+        public static void NewNote()
+        {
+            Do(() => Ink.IsModified = false);
+            Click("btnNew");
+        }
+
+        /// <summary>
+        /// Types at the caret, as the keyboard does.
+        /// </summary>
+        public static void Type(string text)
+        {
+            Do(() => Editor.SelectedText = text);
+        }
+
+        public static string[] Rows
+        {
+            get { return Do(() => Explorer.List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()); }
+        }
+
+        /// <summary>
+        /// Selects the row with this text, as a tap does.
+        /// </summary>
+        public static void Select(string row)
+        {
+            Do(() =>
+            {
+                foreach (ListViewItem item in Explorer.List.Items)
+                    item.Selected = item.Text == row;
+            });
+        }
+
+        /// <summary>
+        /// Opens the row with this text, as a double tap does.
+        /// </summary>
+        public static void Open(string row)
+        {
+            Select(row);
+            Raise(Explorer.List, "OnItemActivate");
+        }
+
+        /// <summary>
+        /// Raises a control's event through its protected On method.
+        /// </summary>
+        public static void Raise(object target, string method)
+        {
+            Do(() => target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(target, new object[] { EventArgs.Empty }));
+        }
+
+        public static void Do(Action action)
+        {
+            Do(() => { action(); return 0; });
+        }
+
+        /// <summary>
+        /// Runs on the program's thread. A box left open past the time limit is closed, and the
+        /// test fails.
+        /// </summary>
+        public static T Do<T>(Func<T> func)
+        {
+            IAsyncResult result = Form.BeginInvoke(func);
+            if (!result.AsyncWaitHandle.WaitOne(20000))
+            {
+                string open = string.Join(", ", Application.OpenForms.Cast<Form>().Where(f => f != form).Select(f => f.GetType().Name + " " + f.Text));
+                answers = Enumerable.Repeat<Func<Form, Action>>(Close, 10).ToArray();
+                result.AsyncWaitHandle.WaitOne(20000);
+                answers = new Func<Form, Action>[0];
+                throw new TimeoutException("Left open: " + open);
+            }
+            return (T)Form.EndInvoke(result);
+        }
+
+        static Action Close(Form box)
+        {
+            Button button = box.Controls.OfType<Button>().FirstOrDefault();
+            return Fill(null)(box) ?? (button != null ? (Action)button.PerformClick : box.Close);
+        }
+
+        /// <summary>
+        /// The next modal boxes are answered in order: each of these, given an open box, gives
+        /// what answers it, or null when the box is not its kind.
+        /// </summary>
+        public static void Answer(params Func<Form, Action>[] steps)
+        {
+            answers = steps;
         }
 
         public static int Unanswered
         {
             get { return answers.Length; }
+        }
+
+        /// <summary>
+        /// Presses the button with this text in an open message box.
+        /// </summary>
+        public static Func<Form, Action> Press(string text)
+        {
+            return box =>
+            {
+                Button button = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text == text);
+                return button == null ? null : (Action)button.PerformClick;
+            };
+        }
+
+        /// <summary>
+        /// Types the text into an open InputBox or SaveBox, picks the format of a SaveBox, and
+        /// presses its menu's OK, or Cancel when the text is null.
+        /// </summary>
+        public static Func<Form, Action> Fill(string text, int format = 0)
+        {
+            return box =>
+            {
+                if (!(box is InputBox || box is SaveBox))
+                    return null;
+                return () =>
+                {
+                    if (box is SaveBox)
+                        ((SaveBox)box).comboExt.SelectedIndex = format;
+                    if (text != null)
+                        Get<TextBox>("txtInput", box).Text = text;
+                    Get<MenuItem>(text != null ? "miOk" : "miCancel", box).PerformClick();
+                };
+            };
         }
 
         static void PressAnswer(object sender, EventArgs e)
@@ -106,13 +251,16 @@ namespace AgileNotes.Tests
                 return;
             foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
             {
-                Button button = open.Controls.OfType<Button>().FirstOrDefault(b => b.Text == answers[0]);
-                if (open != form && button != null)
-                {
-                    answers = answers.Skip(1).ToArray();
-                    button.PerformClick();
-                    return;
-                }
+                if (open == form || !open.Visible)
+                    continue;
+                Action answer = answers[0](open);
+                if (answer == null)
+                    continue;
+                answers = answers.Skip(1).ToArray();
+                // Answered from the message loop, not from this tick: the answer may open the next
+                // box, and the timer does not tick again until this tick has returned.
+                open.BeginInvoke(answer);
+                return;
             }
         }
 
@@ -121,7 +269,7 @@ namespace AgileNotes.Tests
         /// </summary>
         public static T Get<T>(string field, object owner = null)
         {
-            owner = owner ?? form;
+            owner = owner ?? Form;
             return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
         }
 
@@ -130,8 +278,7 @@ namespace AgileNotes.Tests
         /// </summary>
         public static void Click(string control, object owner = null)
         {
-            object target = Get<object>(control, owner);
-            Do(() => target.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { EventArgs.Empty }));
+            Raise(Get<object>(control, owner ?? Form), "OnClick");
         }
     }
 }
