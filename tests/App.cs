@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AgileNotes;
+using Microsoft.WindowsCE.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,16 +40,18 @@ namespace AgileNotes.Tests
         public static void Start()
         {
             if (form != null && !form.IsDisposed)
-            {
-                Do(() => { Get<RichInkControl>("richEdit").IsModified = false; Application.Exit(); });
-                for (int i = 0; i < 500 && !form.IsDisposed; i++)
-                    Thread.Sleep(20);
-            }
+                Do(() => { Ink.IsModified = false; form.Close(); });
+            // The keyboard is one for the whole device, so its event outlives a program: the ended
+            // window's handler is taken off, as the device does when the process ends.
+            if (form != null)
+                Get<InputPanel>("inputPanel", form).EnabledChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "inputPanel_EnabledChanged");
             Exception failed = null;
             bool idle = false;
-            EventHandler onIdle = (sender, e) => idle = true;
+            Thread thread = null;
+            // Only the new program's loop counts: an ended one stays on its own thread.
+            EventHandler onIdle = (sender, e) => idle |= Thread.CurrentThread == thread;
             Application.Idle += onIdle;
-            Thread thread = new Thread(() =>
+            thread = new Thread(() =>
             {
                 try { program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
                 catch (Exception e) { failed = e; }
@@ -247,7 +250,10 @@ namespace AgileNotes.Tests
 
         static void PressAnswer(object sender, EventArgs e)
         {
-            if (answers.Length == 0)
+            // An ended program's timer stops on its own thread; only the running one answers.
+            if (sender != answerer)
+                ((System.Windows.Forms.Timer)sender).Stop();
+            if (sender != answerer || answers.Length == 0)
                 return;
             foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
             {

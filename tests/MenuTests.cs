@@ -56,15 +56,21 @@ namespace AgileNotes.Tests
             try
             {
                 App.Click("mnuSite");
+                WaitForLines(opened, 1);
                 App.Click("mnuSiteFAQ");
-                for (int i = 0; i < 100 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < 2); i++)
-                    System.Threading.Thread.Sleep(50);
+                WaitForLines(opened, 2);
                 Assert.Equal(new[] { "http://www.notesvendor.example", "http://www.notesvendor.example/faq.html" }, File.ReadAllLines(opened));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
             }
+        }
+
+        static void WaitForLines(string file, int count)
+        {
+            for (int i = 0; i < 100 && (!File.Exists(file) || File.ReadAllLines(file).Length < count); i++)
+                System.Threading.Thread.Sleep(50);
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace AgileNotes.Tests
             File.Delete(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "AgileNotes.settings"));
             App.Start();
 
-            FileListExplorer explorer = App.Get<FileListExplorer>("fileManager");
+            FileListExplorer explorer = App.Explorer;
             Assert.Equal("/", explorer.path);
             Assert.Equal("/", App.Form.DefaultRootFolder);
             string[] rows = App.Do(() => explorer.List.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
