@@ -1,7 +1,8 @@
 // Stand-in for the device's InkX window (inkx.dll's rich ink editor): a RichTextBox that answers
 // the InkX messages RichInkControl sends, listed in README.md. It has no ink layer: the view, the
 // pointer, the layer, the page style and the voice bar are kept and read back, and a note (.pwi)
-// is kept in RTF.
+// is kept in RTF. Undo and redo run on a history of its own, as Mono's RichTextBox undo garbles
+// typed text.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -27,20 +28,45 @@ namespace GuiInterop
             Color.Gray, Color.LightBlue, Color.LightGreen, Color.LightCyan, Color.LightCoral, Color.Violet, Color.LightYellow, Color.White
         };
         const string Bullet = "\u2022 ";
-        /// <summary>
-        /// Wrapped to page, lines break at this width in pixels instead of at the window's edge.
-        /// </summary>
-        const int PageWidth = 480;
 
         WindowProc proc;
         /// <summary>
         /// The last value sent with each mode message.
         /// </summary>
         Dictionary<uint, int> kept = new Dictionary<uint, int>();
+        /// <summary>
+        /// The state after the last change, and the states that undo (1258) and redo (1259) put
+        /// back, the last kept on top.
+        /// </summary>
+        State current;
+        Stack<State> undos = new Stack<State>();
+        Stack<State> redos = new Stack<State>();
+        /// <summary>
+        /// True while the stand-in changes the content itself, in a change kept as one step.
+        /// </summary>
+        bool changing;
+
+        /// <summary>
+        /// The content and the selection, as undo and redo put them back.
+        /// </summary>
+        class State
+        {
+            public readonly string Rtf;
+            public readonly int Start;
+            public readonly int Length;
+
+            public State(RichTextBox box)
+            {
+                Rtf = box.Rtf;
+                Start = box.SelectionStart;
+                Length = box.SelectionLength;
+            }
+        }
 
         public InkX()
         {
             proc = Answer;
+            Forget();
         }
 
         protected override void OnHandleCreated(EventArgs e)
@@ -53,6 +79,14 @@ namespace GuiInterop
         {
             SetWindowProc(Handle, null);
             base.OnHandleDestroyed(e);
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            // Typing, deleting and pasting: each change is a step of its own.
+            if (!changing && current != null)
+                Step(current);
         }
 
         IntPtr Answer(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
@@ -74,20 +108,27 @@ namespace GuiInterop
                     GetCharFormat(lParam);
                     break;
                 case 1237:
+                    // A format change is a change to the note, as it is for a rich edit control.
+                    State before = new State(this);
+                    changing = true;
                     SetCharFormat(lParam);
+                    changing = false;
+                    if (Step(before))
+                        Modified = true;
                     break;
                 case 1251:
                     return (IntPtr)Kept(1343);
                 case 1343:
-                    // 1 wraps at the window's edge, 0 at the page's.
+                    // 1 wraps at the window's edge; 0, the page, breaks lines only at paragraph ends
+                    // and scrolls sideways.
                     kept[msg] = value;
-                    RightMargin = value == 0 ? PageWidth : 0;
+                    WordWrap = value != 0;
                     break;
                 case 1258:
-                    Undo();
+                    Restore(undos, redos);
                     break;
                 case 1259:
-                    Redo();
+                    Restore(redos, undos);
                     break;
                 case 1278:
                     return (IntPtr)Kept(1308);
@@ -104,10 +145,12 @@ namespace GuiInterop
                     byte[] loaded = new byte[value];
                     Marshal.Copy(lParam, loaded, 0, value);
                     Load(Encoding.UTF8.GetString(loaded));
+                    Forget();
                     break;
                 case 1543:
                     Clear();
                     ClearUndo();
+                    Forget();
                     break;
                 case 1308: // view: 0 typing, 2 writing, 3 drawing
                 case 1311: // page style
@@ -139,19 +182,63 @@ namespace GuiInterop
         void Load(string content)
         {
             if (Kept(1541) != 2 && content.StartsWith(@"{\rtf"))
-            {
-                Rtf = content;
-                // Mono's RTF writer ends the last line with \par too, and its reader makes that an
-                // empty last line: it is taken off, so that a note reads back as it was written.
-                if (Text.EndsWith("\n"))
-                {
-                    Select(TextLength - 1, 1);
-                    SelectedText = "";
-                    ClearUndo();
-                }
-            }
+                SetRtf(content);
             else
                 Text = content;
+        }
+
+        void SetRtf(string rtf)
+        {
+            Rtf = rtf;
+            // Mono's RTF writer ends the last line with \par too, and its reader makes that an
+            // empty last line: it is taken off, so that a note reads back as it was written.
+            if (Text.EndsWith("\n"))
+            {
+                Select(TextLength - 1, 1);
+                SelectedText = "";
+                ClearUndo();
+            }
+        }
+
+        /// <summary>
+        /// Starts an empty history at the present state.
+        /// </summary>
+        void Forget()
+        {
+            undos.Clear();
+            redos.Clear();
+            current = new State(this);
+        }
+
+        /// <summary>
+        /// When the content differs from the state before a change, keeps that state for undo and
+        /// empties the redo list; says whether it did.
+        /// </summary>
+        bool Step(State before)
+        {
+            current = new State(this);
+            if (current.Rtf == before.Rtf)
+                return false;
+            undos.Push(before);
+            redos.Clear();
+            return true;
+        }
+
+        /// <summary>
+        /// Puts back the last state kept in one list and keeps the present one in the other.
+        /// </summary>
+        void Restore(Stack<State> from, Stack<State> to)
+        {
+            if (from.Count == 0)
+                return;
+            to.Push(new State(this));
+            State state = from.Pop();
+            changing = true;
+            SetRtf(state.Rtf);
+            Select(state.Start, state.Length);
+            changing = false;
+            current = new State(this);
+            Modified = true;
         }
 
         void GetCharFormat(IntPtr block)

@@ -131,11 +131,14 @@ namespace AgileNotes.Tests
         }
 
         /// <summary>
-        /// Types at the caret, as the keyboard does.
+        /// Types at the caret key by key, as the keyboard does: each key reaches the editor as
+        /// the window message of a typed character (WM_CHAR), Return as "\r".
         /// </summary>
         public static void Type(string text)
         {
-            Do(() => Editor.SelectedText = text);
+            MethodInfo wndProc = typeof(RichTextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char key in text)
+                Do(() => wndProc.Invoke(Editor, new object[] { Message.Create(Editor.Handle, 0x0102, (IntPtr)key, IntPtr.Zero) }));
         }
 
         public static string[] Rows

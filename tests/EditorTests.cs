@@ -89,11 +89,14 @@ namespace AgileNotes.Tests
         public void UndoAndRedo()
         {
             App.NewNote();
-            App.Type("typed");
+            App.Type("hello world\rsecond line");
+            string typed = App.Do(() => App.Editor.Text);
+            Assert.Equal("hello world\nsecond line", typed);
             App.Click("btnUndo");
-            Assert.Equal("", App.Do(() => App.Editor.Text));
+            string undone = App.Do(() => App.Editor.Text);
+            Assert.True(undone.Length < typed.Length && typed.StartsWith(undone), undone);
             App.Click("btnRedo");
-            Assert.Equal("typed", App.Do(() => App.Editor.Text));
+            Assert.Equal(typed, App.Do(() => App.Editor.Text));
         }
 
         [Fact]
@@ -133,10 +136,10 @@ namespace AgileNotes.Tests
             App.NewNote();
             App.Click("btnWrapToPage");
             Assert.Equal(WrapMode.Page, App.Do(() => App.Ink.Wrap));
-            Assert.NotEqual(0, App.Do(() => App.Editor.RightMargin));
+            Assert.False(App.Do(() => App.Editor.WordWrap));
             App.Click("btnWrapToPage");
             Assert.Equal(WrapMode.Window, App.Do(() => App.Ink.Wrap));
-            Assert.Equal(0, App.Do(() => App.Editor.RightMargin));
+            Assert.True(App.Do(() => App.Editor.WordWrap));
         }
 
         [Fact]

@@ -77,6 +77,12 @@ namespace AgileNotes.Tests
             App.Type("more ");
             App.Click("btnSave");
             Assert.Contains("unnamedmore", File.ReadAllText(dir + "first.pwi"));
+
+            App.Do(() => App.Editor.Select(0, 7));
+            App.Click("btnBold");
+            Assert.True(App.Do(() => App.Ink.IsModified));
+            App.Click("btnSave");
+            Assert.Contains(@"\b", File.ReadAllText(dir + "first.pwi"));
             Assert.Equal(new[] { "..", "first" }, App.Rows);
         }
 
