@@ -26,9 +26,9 @@ namespace AgileNotes
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (m_bmpOffscreen == null)
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.Size)
             {
-                // The offscreen bitmap is created once, at the control size of the first paint.
+                // The offscreen bitmap is created at the first paint, and again after a resize.
                 m_bmpOffscreen = new Bitmap(this.Width, this.Height);
             }
 
@@ -56,6 +56,9 @@ namespace AgileNotes
             // Composing in the bitmap and copying it in one step, with the empty
             // OnPaintBackground, avoids flicker.
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
+            p.Dispose();
+            brush1.Dispose();
+            gr.Dispose();
             base.OnPaint(e);
         }
 

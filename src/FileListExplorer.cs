@@ -308,7 +308,8 @@ namespace AgileNotes
 
         private void mnuNewFolder_Click(object sender, EventArgs e)
         {
-            ListViewItem lvi = listView.Items[SelectedIdx];
+            // An empty list has no row, and a new folder needs none.
+            ListViewItem lvi = listView.Items.Count > 0 ? listView.Items[SelectedIdx] : null;
 
             InputBox d = new InputBox(Program.MainForm, "Новая папка:", "", new ActionDelegate(callbackNewFolderName));
             if (d.ShowDialog() == DialogResult.OK)

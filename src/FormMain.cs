@@ -1353,8 +1353,12 @@ namespace AgileNotes
             if ( richEdit.IsModified ) {
 				DialogResult result = MessageBox.Show( Consts.sFileWasModified_ToSave, Consts.sAttention, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1 );
                 if ( result == DialogResult.Yes ) {
-                    // Yes goes through FileSave, so an unnamed note opens the Save As dialog.
+                    // Yes goes through FileSave, so an unnamed note opens the Save As dialog. A
+                    // note left modified was not saved, and is kept.
                     btnSave_Click( sender,e);
+                    if ( richEdit.IsModified ) {
+                        return;
+                    }
                 }
                 else if ( result == DialogResult.Cancel ) {
                     // Cancel keeps the current note untouched. No falls through and discards the
@@ -1453,6 +1457,9 @@ namespace AgileNotes
 				DialogResult result = MessageBox.Show( Consts.sFileWasModified_ToSave, Consts.sAttention, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
                 if ( result == DialogResult.Yes ) {
                     btnSave_Click( sender,e);
+                    if ( richEdit.IsModified ) {
+                        return;
+                    }
                 }
                 else if ( result == DialogResult.Cancel ) {
                     return;
@@ -1545,6 +1552,9 @@ namespace AgileNotes
                 if ( result == DialogResult.Yes ) {
                     // Yes here always opens Save As, even when the note already has a file name.
                     FileSaveAs();
+                    if ( richEdit.IsModified ) {
+                        return;
+                    }
                 }
                 else if ( result == DialogResult.Cancel ) {
                     return;
@@ -1560,6 +1570,8 @@ namespace AgileNotes
 				DialogResult result = MessageBox.Show( Consts.sFileWasModified_ToSave, Consts.sAttention, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question,MessageBoxDefaultButton.Button1 );
                 if ( result == DialogResult.Yes ) {
                     btnSave_Click(sender,e);
+                    // A note that is still modified was not saved, so the form stays open.
+                    e.Cancel = richEdit.IsModified;
                 }
                 else if ( result == DialogResult.Cancel ) {
                     // Setting Cancel keeps the form open. Choosing No lets it close and drops the
@@ -1601,7 +1613,7 @@ namespace AgileNotes
                 MessageBox.Show( Consts.sCurrentFolderIsRoot );
                 return;
             }
-            DialogResult result = MessageBox.Show( Consts.sSetCurrentFolderAsRoot + path + " ?", Consts.sAttention, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
+            DialogResult result = MessageBox.Show( Consts.sSetCurrentFolderAsRoot + fileManager.path + " ?", Consts.sAttention, MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1 );
 
             if ( result == DialogResult.OK ) {
                 // The current explorer folder is stored only when the user confirms with OK.

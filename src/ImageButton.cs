@@ -30,9 +30,9 @@ namespace AgileNotes
         }
         protected override void OnPaint(PaintEventArgs e)
         {
-            // The offscreen bitmap is made once, at the first paint, at the client size of that
-            // moment.
-            if (m_bmpOffscreen == null)
+            // The offscreen bitmap is made at the first paint, and again after a resize, at the
+            // client size of that moment.
+            if (m_bmpOffscreen == null || m_bmpOffscreen.Size != this.ClientSize)
                 m_bmpOffscreen = new Bitmap(this.ClientSize.Width, this.ClientSize.Height);
             Graphics gOff = Graphics.FromImage(m_bmpOffscreen);
             gOff.Clear(this.BackColor); // Очистить
@@ -67,6 +67,7 @@ namespace AgileNotes
                 if (useColorKey)
                     attr.SetColorKey(BackgroundImageColor(image), BackgroundImageColor(image));
                 gOff.DrawImage(image, r, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attr);
+                attr.Dispose();
             }
             if (bPushed)
             {
@@ -75,11 +76,14 @@ namespace AgileNotes
                 // area.
                 r.Width -= 1;
                 r.Height -= 1;
-                gOff.DrawRectangle(new Pen(Color.Teal), r);
+                using (Pen pen = new Pen(Color.Teal))
+                    gOff.DrawRectangle(pen, r);
             }
             // Everything is drawn offscreen and copied in one step. Together with the empty
             // OnPaintBackground, this keeps the button from being drawn in partial states.
             e.Graphics.DrawImage(m_bmpOffscreen, 0, 0);
+            brush.Dispose();
+            gOff.Dispose();
             base.OnPaint(e);
         }
         protected override void OnPaintBackground(PaintEventArgs e)
@@ -103,8 +107,8 @@ namespace AgileNotes
         }
         Color BackgroundImageColor(Image image)
         {
-            Bitmap bmp = new Bitmap(image);
-            return bmp.GetPixel(0, 0);
+            using (Bitmap bmp = new Bitmap(image))
+                return bmp.GetPixel(0, 0);
         }
         public bool UseColorKey
         {

@@ -154,10 +154,10 @@ public class InputBox : System.Windows.Forms.Form
         else
         {
             e.Cancel = false;
+            // Hides the soft keyboard before the parent returns.
+            this.inputPanel.Enabled = false;
+            m_ParentForm.Show();
         }
-        // Hides the soft keyboard before the parent returns.
-        this.inputPanel.Enabled = false;
-        m_ParentForm.Show();
     }
 #endregion
 }

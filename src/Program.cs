@@ -11,7 +11,7 @@ namespace AgileNotes
         /// </summary>
         static string currentFile = String.Empty;
 
-        [MTAThread]
+        [STAThread]
         static void Main()
         {
             // Kept in a static field so other code can reach the form through MainForm.

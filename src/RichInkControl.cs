@@ -686,16 +686,18 @@ namespace AgileNotes
             {
                 // Opened for reading with FileShare.Read, so other readers may keep the file open
                 // at the same time.
-                System.IO.Stream s = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-                length = s.Length;
-                byte[] text = new byte[length];
-                if (length != 0xFFFFFFFF)
+                using (System.IO.Stream s = new System.IO.FileStream(file, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
                 {
-                    s.Read(text, 0, (int)length);
-                    // The file's bytes go to the window unchanged, in one message, together with
-                    // their count.
-                    GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1540, Convert.ToUInt32(length), text);
-                    s.Close();
+                    length = s.Length;
+                    byte[] text = new byte[length];
+                    if (length != 0xFFFFFFFF)
+                    {
+                        s.Read(text, 0, (int)length);
+                        // The file's bytes go to the window unchanged, in one message, together
+                        // with their count.
+                        GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1540, Convert.ToUInt32(length), text);
+                        s.Close();
+                    }
                 }
             }
             catch (Exception)
@@ -709,14 +711,16 @@ namespace AgileNotes
             long length = 0;
             // File.Create empties an existing file before the content is fetched, so the old
             // contents are gone even if a later step fails.
-            System.IO.FileStream s = System.IO.File.Create(file);
-            // The size must be fetched first, because the buffer for the second message is
-            // allocated from it.
-            length = (long)GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1538, 0, 0);
-            byte[] text = new byte[length];
-            GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1539, Convert.ToUInt32(length), text);
-            s.Write(text, 0, (int)length);
-            s.Close();
+            using (System.IO.FileStream s = System.IO.File.Create(file))
+            {
+                // The size must be fetched first, because the buffer for the second message is
+                // allocated from it.
+                length = (long)GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1538, 0, 0);
+                byte[] text = new byte[length];
+                GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1539, Convert.ToUInt32(length), text);
+                s.Write(text, 0, (int)length);
+                s.Close();
+            }
             // The modified flag is cleared only after the bytes were written. Exceptions from
             // writing reach the caller, and in that case the flag stays set.
             IsModified = false;

@@ -252,14 +252,14 @@ namespace AgileNotes
             else
             {
                 e.Cancel = false;
+                // by disabling the input panel, we can now acces teh entire
+                // form. i.e., otherwise the input form would block the
+                // buttons.
+                this.inputPanel.Enabled = false;
+                // re-show the parent form since we are now freeing down
+                // to it.
+                this.m_ParentForm.Show();
             }
-            // by disabling the input panel, we can now acces teh entire
-            // form. i.e., otherwise the input form would block the
-            // buttons.
-            this.inputPanel.Enabled = false;
-            // re-show the parent form since we are now freeing down
-            // to it.
-            this.m_ParentForm.Show();
         }
 
 
@@ -461,14 +461,14 @@ namespace AgileNotes
             else
             {
                 e.Cancel = false;
+                // by disabling the input panel, we can now acces teh entire
+                // form. i.e., otherwise the input form would block the
+                // buttons.
+                this.inputPanel.Enabled = false;
+                // re-show the parent form since we are now freeing down
+                // to it.
+                this.m_ParentForm.Show();
             }
-            // by disabling the input panel, we can now acces teh entire
-            // form. i.e., otherwise the input form would block the
-            // buttons.
-            this.inputPanel.Enabled = false;
-            // re-show the parent form since we are now freeing down
-            // to it.
-            this.m_ParentForm.Show();
         }
 
 

@@ -1318,11 +1318,15 @@ namespace AgileNotes
 					"Запрос", MessageBoxButtons.YesNoCancel,
 					MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
 
-				// Yes saves before the note is cleared, Cancel returns with the note untouched,
-				// and No discards the changes.
+				// Yes saves before the note is cleared, and keeps it when it was not saved. Cancel
+				// returns with the note untouched, and No discards the changes.
 				if(result == DialogResult.Yes)
 				{
 					btnSave_Click(sender, e);
+					if(richEdit.IsModified)
+					{
+						return;
+					}
 				}
 				else if(result == DialogResult.Cancel)
 				{
@@ -1376,6 +1380,10 @@ namespace AgileNotes
 				if(result == DialogResult.Yes)
 				{
 					btnSave_Click(sender, e);
+					if(richEdit.IsModified)
+					{
+						return;
+					}
 				}
 				else if(result == DialogResult.Cancel)
 				{
@@ -1463,9 +1471,9 @@ namespace AgileNotes
 
 				richEdit.Action = mode;
 				richEdit.IsModified = false;
-				// CurrentFile holds the name as entered, and the Save button adds ".pwi" to it
-				// when it writes.
-				Program.CurrentFile = name;
+				// CurrentFile holds the name without ".pwi", as after a load, and the Save button
+				// adds ".pwi" to it when it writes.
+				Program.CurrentFile = System.IO.Path.ChangeExtension(fname, null);
 
 				return true;
 			}
@@ -1517,6 +1525,10 @@ namespace AgileNotes
 				if(result == DialogResult.Yes)
 				{
 					btnSave_Click(sender, e);
+					if(richEdit.IsModified)
+					{
+						return;
+					}
 				}
 				else if(result == DialogResult.Cancel)
 				{
@@ -1537,6 +1549,8 @@ namespace AgileNotes
 				if(result == DialogResult.Yes)
 				{
 					btnSave_Click(sender, e);
+					// A note that is still modified was not saved, so the form stays open.
+					e.Cancel = richEdit.IsModified;
 				}
 				else if(result == DialogResult.Cancel)
 				{

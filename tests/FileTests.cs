@@ -14,6 +14,11 @@ namespace AgileNotes.Tests
             File.WriteAllText(dir + "b.pwi", @"{\rtf1 second}");
             App.Do(() => App.Explorer.FillList());
             App.NewNote();
+            App.Type("unnamed");
+            App.Answer(App.Press("Yes"), App.Fill(null));
+            App.Open("a");
+            Assert.Equal("unnamed", App.Do(() => App.Editor.Text));
+            App.NewNote();
 
             App.Open("a");
             Assert.Contains("first", App.Do(() => App.Editor.Text));
@@ -50,6 +55,10 @@ namespace AgileNotes.Tests
             App.Click("btnZoomIn");
 
             App.Answer(App.Press("Cancel"));
+            App.Click("btnNew");
+            Assert.Equal("draft", App.Do(() => App.Editor.Text));
+
+            App.Answer(App.Press("Yes"), App.Fill(null));
             App.Click("btnNew");
             Assert.Equal("draft", App.Do(() => App.Editor.Text));
 

@@ -85,6 +85,13 @@ namespace AgileNotes.Tests
             Assert.False(App.Form.IsDisposed);
             Assert.Equal("unsaved", App.Do(() => App.Editor.Text));
 
+            App.Answer(App.Press("Yes"), App.Fill(null));
+            App.Click("mnuExit");
+            App.Answer(App.Press("Yes"), App.Fill(null));
+            App.Do(() => App.Form.Close());
+            Assert.Equal(0, App.Unanswered);
+            Assert.Equal("unsaved", App.Do(() => App.Editor.Text));
+
             FormMain running = App.Form;
             App.Answer(App.Press("No"));
             App.Do(() => App.Form.Close());
