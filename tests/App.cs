@@ -23,6 +23,7 @@ namespace AgileNotes.Tests
         static Type program = typeof(FormMain).Assembly.GetType("AgileNotes.Program");
         static System.Windows.Forms.Timer answerer;
         static Func<Form, Action>[] answers = new Func<Form, Action>[0];
+        static ManualResetEvent ended = new ManualResetEvent(true);
 
         public static FormMain Form
         {
@@ -45,6 +46,13 @@ namespace AgileNotes.Tests
             // window's handler is taken off, as the device does when the process ends.
             if (form != null)
                 Get<InputPanel>("inputPanel", form).EnabledChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "inputPanel_EnabledChanged");
+            // The ended program's drawing objects are freed before the next program draws: the
+            // drawing library is not safe for a finalizer's frees beside a program's drawing.
+            if (!ended.WaitOne(30000))
+                throw new TimeoutException("The program did not end.");
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            ended.Reset();
             Exception failed = null;
             bool idle = false;
             Thread thread = null;
@@ -55,6 +63,11 @@ namespace AgileNotes.Tests
             {
                 try { program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
                 catch (Exception e) { failed = e; }
+                ended.Set();
+                // The thread stays, as the process's would until it ends: the drawing library
+                // keeps fonts for each thread and frees them as it ends, while the finalizer
+                // may still hold some of the ended program's.
+                Thread.Sleep(Timeout.Infinite);
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
@@ -186,7 +199,9 @@ namespace AgileNotes.Tests
         /// </summary>
         public static T Do<T>(Func<T> func)
         {
-            IAsyncResult result = Form.BeginInvoke(func);
+            // The program asked is the one answering: one that ends in the call is not started again.
+            FormMain running = Form;
+            IAsyncResult result = running.BeginInvoke(func);
             if (!result.AsyncWaitHandle.WaitOne(20000))
             {
                 string open = string.Join(", ", Application.OpenForms.Cast<Form>().Where(f => f != form).Select(f => f.GetType().Name + " " + f.Text));
@@ -195,7 +210,7 @@ namespace AgileNotes.Tests
                 answers = new Func<Form, Action>[0];
                 throw new TimeoutException("Left open: " + open);
             }
-            return (T)Form.EndInvoke(result);
+            return (T)running.EndInvoke(result);
         }
 
         static Action Close(Form box)
