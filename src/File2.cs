@@ -10,43 +10,38 @@ namespace AgileNotes
         
         public static bool Exists(string path)
         {
-            string path1 = path;
             // The comparison is case-sensitive and looks at the last extension only: "notes"
             // becomes "notes.pwi", "a.txt" becomes "a.txt.pwi", and "a.PWI" becomes "a.PWI.pwi".
-            if (System.IO.Path.GetExtension(path1) != PWIEXT)
+            if (System.IO.Path.GetExtension(path) != PWIEXT)
             {
-                path1 += PWIEXT;
+                path += PWIEXT;
             }
-            return System.IO.File.Exists(path1);
+            return System.IO.File.Exists(path);
         }
         public static void Move(string sourceFileName, string destFileName)
         {
-            string sourceFileName1 = sourceFileName;
-            string destFileName1 = destFileName;
             // Each name is normalised on its own, so "x" and "y.pwi" move "x.pwi" to "y.pwi".
-            if (System.IO.Path.GetExtension(sourceFileName1) != PWIEXT)
+            if (System.IO.Path.GetExtension(sourceFileName) != PWIEXT)
             {
-                sourceFileName1 += PWIEXT;
+                sourceFileName += PWIEXT;
             }
-            if (System.IO.Path.GetExtension(destFileName1) != PWIEXT)
+            if (System.IO.Path.GetExtension(destFileName) != PWIEXT)
             {
-                destFileName1 += PWIEXT;
+                destFileName += PWIEXT;
             }
-            System.IO.File.Move(sourceFileName1, destFileName1);
+            System.IO.File.Move(sourceFileName, destFileName);
         }
         public static void Copy(string sourceFileName, string destFileName)
         {
-            string sourceFileName1 = sourceFileName;
-            string destFileName1 = destFileName;
-            if (System.IO.Path.GetExtension(sourceFileName1) != PWIEXT)
+            if (System.IO.Path.GetExtension(sourceFileName) != PWIEXT)
             {
-                sourceFileName1 += PWIEXT;
+                sourceFileName += PWIEXT;
             }
-            if (System.IO.Path.GetExtension(destFileName1) != PWIEXT)
+            if (System.IO.Path.GetExtension(destFileName) != PWIEXT)
             {
-                destFileName1 += PWIEXT;
+                destFileName += PWIEXT;
             }
-            System.IO.File.Copy(sourceFileName1, destFileName1);
+            System.IO.File.Copy(sourceFileName, destFileName);
         }
         /// <summary>
         /// overwrite is passed through unchanged. The two-argument Copy fails if the destination
@@ -54,26 +49,23 @@ namespace AgileNotes
         /// </summary>
         public static void Copy(string sourceFileName, string destFileName, bool overwrite)
         {
-            string sourceFileName1 = sourceFileName;
-            string destFileName1 = destFileName;
-            if (System.IO.Path.GetExtension(sourceFileName1) != PWIEXT)
+            if (System.IO.Path.GetExtension(sourceFileName) != PWIEXT)
             {
-                sourceFileName1 += PWIEXT;
+                sourceFileName += PWIEXT;
             }
-            if (System.IO.Path.GetExtension(destFileName1) != PWIEXT)
+            if (System.IO.Path.GetExtension(destFileName) != PWIEXT)
             {
-                destFileName1 += PWIEXT;
+                destFileName += PWIEXT;
             }
-            System.IO.File.Copy(sourceFileName1, destFileName1, overwrite);
+            System.IO.File.Copy(sourceFileName, destFileName, overwrite);
         }
         public static void Delete(string path)
         {
-            string path1 = path;
-            if (System.IO.Path.GetExtension(path1) != PWIEXT)
+            if (System.IO.Path.GetExtension(path) != PWIEXT)
             {
-                path1 += PWIEXT;
+                path += PWIEXT;
             }
-            System.IO.File.Delete(path1);
+            System.IO.File.Delete(path);
         }
     }
 }
