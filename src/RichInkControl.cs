@@ -351,7 +351,7 @@ namespace AgileNotes
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
                 // Reads as bold only when byte 76 is exactly 7; any other value counts as not
                 // bold.
-                byte bold = (byte)Marshal.ReadByte(fnt, 76);
+                byte bold = Marshal.ReadByte(fnt, 76);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 return bold == 7;
             }
@@ -359,8 +359,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte bold = (byte)Marshal.ReadByte(fnt, 76);
-                byte attr = (byte)Marshal.ReadByte(fnt, 122);
+                byte attr = Marshal.ReadByte(fnt, 122);
                 if (value)
                 {
                     // Bytes 76 and 85 always change together: 7 and 8 for on, 1 and 0 for off.
@@ -387,7 +386,7 @@ namespace AgileNotes
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
                 // Byte 84 holds three flags: italic 0x08, underline 0x02 and strikeout 0x01. Each
                 // getter tests only its own bit.
-                byte italic = (byte)Marshal.ReadByte(fnt, 84);
+                byte italic = Marshal.ReadByte(fnt, 84);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 return ((italic & 0x08) == 0x08);
             }
@@ -395,8 +394,8 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte italic = (byte)Marshal.ReadByte(fnt, 84);
-                byte attr = (byte)Marshal.ReadByte(fnt, 120);
+                byte italic = Marshal.ReadByte(fnt, 84);
+                byte attr = Marshal.ReadByte(fnt, 120);
                 // The bit is cleared before it is added, so the addition never carries into
                 // another flag. For example, 0x0B becomes 0x03 for false and 0x0B for true, and
                 // underline and strikeout stay as they were.
@@ -417,7 +416,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte underline = (byte)Marshal.ReadByte(fnt, 84);
+                byte underline = Marshal.ReadByte(fnt, 84);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 return ((underline & 0x02) == 0x02);
             }
@@ -425,8 +424,8 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte underline = (byte)Marshal.ReadByte(fnt, 84);
-                byte attr = (byte)Marshal.ReadByte(fnt, 120);
+                byte underline = Marshal.ReadByte(fnt, 84);
+                byte attr = Marshal.ReadByte(fnt, 120);
                 // Same clear-then-add step for 0x02, which keeps italic and strikeout intact.
                 underline = (byte)(underline & ~0x02);
                 if (value)
@@ -445,7 +444,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte strike = (byte)Marshal.ReadByte(fnt, 84);
+                byte strike = Marshal.ReadByte(fnt, 84);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 return ((strike & 0x01) == 0x01);
             }
@@ -453,8 +452,8 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte strike = (byte)Marshal.ReadByte(fnt, 84);
-                byte attr = (byte)Marshal.ReadByte(fnt, 120);
+                byte strike = Marshal.ReadByte(fnt, 84);
+                byte attr = Marshal.ReadByte(fnt, 120);
                 // Same clear-then-add step for 0x01, which keeps italic and underline intact.
                 strike = (byte)(strike & ~0x01);
                 if (value)
@@ -472,7 +471,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte color = (byte)Marshal.ReadByte(fnt, 72);
+                byte color = Marshal.ReadByte(fnt, 72);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 // The raw byte is cast straight to InkFontColor, so a value outside the enum is
                 // returned unchanged.
@@ -482,7 +481,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte attr = (byte)Marshal.ReadByte(fnt, 122);
+                byte attr = Marshal.ReadByte(fnt, 122);
                 attr = (byte)(attr | 0x01);
                 // Only the low byte of the enum value is written.
                 Marshal.WriteByte(fnt, 72, (byte)(value));
@@ -497,7 +496,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte color = (byte)Marshal.ReadByte(fnt, 74);
+                byte color = Marshal.ReadByte(fnt, 74);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 return (InkFontColor)color;
             }
@@ -505,7 +504,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte attr = (byte)Marshal.ReadByte(fnt, 122);
+                byte attr = Marshal.ReadByte(fnt, 122);
                 attr = (byte)(attr | 0x02);
                 Marshal.WriteByte(fnt, 74, (byte)(value));
                 // FillColor and FillColorNone differ only here: byte 80 is set to 1 here and 0
@@ -522,7 +521,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte color = (byte)Marshal.ReadByte(fnt, 74);
+                byte color = Marshal.ReadByte(fnt, 74);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 return (InkFontColor)color;
             }
@@ -530,7 +529,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte attr = (byte)Marshal.ReadByte(fnt, 122);
+                byte attr = Marshal.ReadByte(fnt, 122);
                 attr = (byte)(attr | 0x02);
                 Marshal.WriteByte(fnt, 74, (byte)(value));
                 Marshal.WriteByte(fnt, 80, 0);
@@ -587,7 +586,7 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte bullet = (byte)Marshal.ReadByte(fnt, 90);
+                byte bullet = Marshal.ReadByte(fnt, 90);
                 GuiInterop.WindowsAPIs.LocalFree(fnt);
                 // On only when byte 90 is exactly 0xFF. The setter writes 0xFF or 0 and ORs 0x7F
                 // into byte 121.
@@ -597,8 +596,8 @@ namespace AgileNotes
             {
                 IntPtr fnt = GuiInterop.WindowsAPIs.LocalAlloc(0x0040, 128);
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1236, 0, fnt);
-                byte bullet = (byte)Marshal.ReadByte(fnt, 90);
-                byte attr = (byte)Marshal.ReadByte(fnt, 121);
+                byte bullet = Marshal.ReadByte(fnt, 90);
+                byte attr = Marshal.ReadByte(fnt, 121);
                 attr = (byte)(attr | 0x7F);
                 if (value)
                     bullet = 0xFF;
@@ -628,12 +627,9 @@ namespace AgileNotes
         {
             int a = 0;
             int b = 0;
-            int retVal = 0;
             GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle,
                 176, ref a, ref b);
-            if (b - a > 0) retVal = b - a;
-            if (retVal != 0) return true;
-            return false;
+            return b - a > 0;
         }
         public void Undo()
         {
@@ -715,7 +711,7 @@ namespace AgileNotes
             {
                 // The size must be fetched first, because the buffer for the second message is
                 // allocated from it.
-                length = (long)GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1538, 0, 0);
+                length = GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1538, 0, 0);
                 byte[] text = new byte[length];
                 GuiInterop.WindowsAPIs.SendMessage(m_RichInk.NativeHandle, 1539, Convert.ToUInt32(length), text);
                 s.Write(text, 0, (int)length);
