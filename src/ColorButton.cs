@@ -34,8 +34,6 @@ namespace AgileNotes
 
             Graphics gr = Graphics.FromImage(m_bmpOffscreen);
 
-            Rectangle myRect = new Rectangle(1, 1, this.Width - 1, this.Height - 1);
-
             SolidBrush brush1 = new SolidBrush(this.BackColor);
             gr.FillRectangle(brush1, this.ClientRectangle);
 

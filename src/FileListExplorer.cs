@@ -67,7 +67,7 @@ namespace AgileNotes
         }
         public void FillList()
         {
-            Cursor.Current = Cursors.WaitCursor;;
+            Cursor.Current = Cursors.WaitCursor;
             listView.BeginUpdate();
 
             listView.Items.Clear();
@@ -211,9 +211,6 @@ namespace AgileNotes
         }
         public void Load()
         {
-            char chs = Path.DirectorySeparatorChar;
-            string dirSeparator = chs.ToString();
-
             txtDir.Text = path;
             FillList();
            
@@ -287,8 +284,6 @@ namespace AgileNotes
                     return;
                 }
             }
-            string sourcePath = this.path.Substring(0, path.Length - 1);
-
             switch (this.clipboardAction)
             {
                 case ClipboardAction.Cut:
@@ -308,9 +303,6 @@ namespace AgileNotes
 
         private void mnuNewFolder_Click(object sender, EventArgs e)
         {
-            // An empty list has no row, and a new folder needs none.
-            ListViewItem lvi = listView.Items.Count > 0 ? listView.Items[SelectedIdx] : null;
-
             InputBox d = new InputBox(Program.MainForm, "Новая папка:", "", new ActionDelegate(callbackNewFolderName));
             if (d.ShowDialog() == DialogResult.OK)
             {
@@ -340,18 +332,18 @@ namespace AgileNotes
             {
                 return;
             }
-            string fileName;
+            string itemKind;
             isFolder = (lvi.ImageIndex == 0);
             if (isFolder)
             {
-                fileName = "папки:";
+                itemKind = "папки:";
             }
             else
             {
-                fileName = "файла:"; 
+                itemKind = "файла:"; 
             }
             
-            InputBox d = new InputBox(Program.MainForm, "Новое имя " + fileName, lvi.Text, new ActionDelegate(callbackRename));
+            InputBox d = new InputBox(Program.MainForm, "Новое имя " + itemKind, lvi.Text, new ActionDelegate(callbackRename));
             if (d.ShowDialog() == DialogResult.OK)
             {
                 this.FillList();
