@@ -1095,22 +1095,22 @@ namespace AgileNotes
         #region TOOLS CONTROLS
         private void btnZoomIn_Click(object sender, System.EventArgs e)
         {
-            int ct = richEdit.Zoom;
+            int zoom = richEdit.Zoom;
             // Zoom moves along the steps 50, 75, 90, 100, 110, 125, 150, 200, 300, for example 100
             // to 110 to 125. At 300 it stops; any value off the list is written back unchanged.
-            switch ( ct )
+            switch ( zoom )
             {
-                case 50 : ct = 75; break;
-                case 75 : ct = 90; break;
-                case 90 : ct = 100; break;
-                case 100 : ct = 110; break;
-                case 110 : ct = 125; break;
-                case 125 : ct = 150; break;
-                case 150 : ct = 200; break;
-                case 200 : ct = 300; break;
+                case 50 : zoom = 75; break;
+                case 75 : zoom = 90; break;
+                case 90 : zoom = 100; break;
+                case 100 : zoom = 110; break;
+                case 110 : zoom = 125; break;
+                case 125 : zoom = 150; break;
+                case 150 : zoom = 200; break;
+                case 200 : zoom = 300; break;
                 case 300 : return;
             }
-            richEdit.Zoom = ct;
+            richEdit.Zoom = zoom;
         }
 
         private void btnZoomNo_Click(object sender, System.EventArgs e)
@@ -1120,22 +1120,22 @@ namespace AgileNotes
 
         private void btnZoomOut_Click(object sender, System.EventArgs e)
         {
-            int ct = richEdit.Zoom;
+            int zoom = richEdit.Zoom;
             // This is the reverse of the zoom-in steps and stops at 50. A value off the list stays
             // as it is.
-            switch ( ct )
+            switch ( zoom )
             {
                 case 50 : return;
-                case 75 : ct = 50; break;
-                case 90 : ct = 75; break;
-                case 100 : ct = 90; break;
-                case 110 : ct = 100; break;
-                case 125 : ct = 110; break;
-                case 150 : ct = 125; break;
-                case 200 : ct = 150; break;
-                case 300 : ct = 200; break;
+                case 75 : zoom = 50; break;
+                case 90 : zoom = 75; break;
+                case 100 : zoom = 90; break;
+                case 110 : zoom = 100; break;
+                case 125 : zoom = 110; break;
+                case 150 : zoom = 125; break;
+                case 200 : zoom = 150; break;
+                case 300 : zoom = 200; break;
             }
-            richEdit.Zoom = ct;
+            richEdit.Zoom = zoom;
         }
 
         private void btnUndo_Click(object sender, System.EventArgs e)
@@ -1428,10 +1428,10 @@ namespace AgileNotes
             {
                 // The user's action mode is saved and restored around the write, as in
                 // callbackSaveFile.
-                ActionMode tmp = richEdit.Action;
+                ActionMode action = richEdit.Action;
                 richEdit.Action = ActionMode.Smart;
                 richEdit.WriteFileAs( Program.CurrentFile, richEdit.GetFileFormat( Program.CurrentFile ));
-                richEdit.Action = tmp;
+                richEdit.Action = action;
                 richEdit.IsModified = false;
             }
             else if ( Program.CurrentFile == string.Empty ) 
@@ -1488,7 +1488,7 @@ namespace AgileNotes
                 // added, so the file lands inside that folder only when the path ends with a
                 // backslash, as the root "\" does.
                 name = fileManager.path + name;
-                if (File.Exists(name) == true) {
+                if (File.Exists(name)) {
                     // Button2 makes No the default, so an accidental confirm does not overwrite an
                     // existing note.
                     if ( MessageBox.Show( Consts.sFileExists_OverwriteIt, Consts.sAttention, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) == DialogResult.Yes ) {
@@ -1509,13 +1509,12 @@ namespace AgileNotes
                         return false;
                     }
                 }
-                string fsave = name;
                 // The file is written while the control is in Smart mode. The mode the user was in
                 // is put back right after the write.
-                ActionMode OldAction = richEdit.Action;
+                ActionMode mode = richEdit.Action;
                 richEdit.Action = ActionMode.Smart;
-                richEdit.WriteFileAs( fsave, richEdit.GetFileFormat( fsave ));
-                richEdit.Action = OldAction;
+                richEdit.WriteFileAs( name, richEdit.GetFileFormat( name ));
+                richEdit.Action = mode;
                 richEdit.IsModified = false;
                 // The full path is kept, so a later plain Save writes back to this same file
                 // without asking again.
@@ -1593,9 +1592,7 @@ namespace AgileNotes
         {
             get {
                 Settings settings = new Settings();
-                string defRootFolder = string.Empty;
-                defRootFolder = settings.GetSetting( "DefaultRootFolder", defRootFolder );
-                return defRootFolder;
+                return settings.GetSetting( "DefaultRootFolder", string.Empty );
             }
             set {
                 Settings settings = new Settings();

@@ -929,8 +929,7 @@ namespace AgileNotes
 
 			// Orientation is taken from the screen bounds. Portrait puts the explorer on top at
 			// half height, and landscape puts it on the left at half width.
-			Rectangle rect = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
-			if( rect.Height >= System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width)
+			if( System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height >= System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width)
 			{
 				pnlExplorer.Dock = DockStyle.Top;
 				pnlExplorer.Height = pnlSplit.ClientRectangle.Height / 2;
@@ -1570,15 +1569,13 @@ namespace AgileNotes
 			{
 				// Each access creates a new Settings object and reads the stored value, passing an
 				// empty string as the fallback.
-				Settings _options = new Settings();
-				string root = String.Empty;
-				root = _options.GetSetting("DefaultRootFolder", root);
-				return root;
+				Settings settings = new Settings();
+				return settings.GetSetting("DefaultRootFolder", String.Empty);
 			}
 			set
 			{
-				Settings _options = new Settings();
-				_options.PutSetting("DefaultRootFolder", value);
+				Settings settings = new Settings();
+				settings.PutSetting("DefaultRootFolder", value);
 			}
 		}
 
