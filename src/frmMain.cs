@@ -1394,7 +1394,7 @@ namespace AgileNotes
 			richEdit.IsModified = false;
 			// The file list passes the note name as the sender, without its extension, so ".pwi"
 			// is added here and the bare name is kept in CurrentFile.
-			richEdit.ReadFile((String)sender + ".pwi");
+			richEdit.ReadFile((String)sender + File2.PWIEXT);
 
 			richEdit.VoiceBar = false;
 			richEdit.Wrap = WrapMode.Window;
@@ -1456,9 +1456,9 @@ namespace AgileNotes
 				String fname = name;
 				// The extension is added only when it is missing, so "note" is written as
 				// "note.pwi" and "note.pwi" stays as it is.
-				if(System.IO.Path.GetExtension(fname) != ".pwi")
+				if(System.IO.Path.GetExtension(fname) != File2.PWIEXT)
 				{
-					fname += ".pwi";
+					fname += File2.PWIEXT;
 				}
 
 				// The control is switched to Smart only for the write and then put back to the
@@ -1492,7 +1492,7 @@ namespace AgileNotes
 				ActionMode action = richEdit.Action;
 
 				richEdit.Action = ActionMode.Smart;
-				richEdit.WriteFileAs(Program.CurrentFile + ".pwi");
+				richEdit.WriteFileAs(Program.CurrentFile + File2.PWIEXT);
 
 				richEdit.Action = action;
 				richEdit.IsModified = false;
